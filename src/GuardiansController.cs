@@ -131,6 +131,10 @@ public class GuardiansController : MVCElement , InGamePlayNotifiable , Registrab
                      app.model.GuardiansModel.SaveModelData();
                      break;
 
+                 case "save.to.disk":
+                     PlayerPrefsManager.SaveAllInFile(Files.Guardians);
+                     break;
+
                  case "playerWin":
                     if(app.model.GuardiansModel.Projectiles!=null)
                     {

@@ -1,0 +1,7 @@
+/// <summary>
+/// The save files.
+/// </summary>
+public enum Files
+{
+    Guardians
+}

@@ -1,0 +1,7 @@
+public enum GuardiansColors
+{
+    none,
+    blue,
+    yellow,
+    green
+}
