@@ -64,6 +64,9 @@ public class JobTests : SceneTest
         Assert.Equal(hp - 3 + attack, Enemy.HP);
         EngineLoop.Run(2.1f);
         Assert.Equal(Height(hp - 3), Enemy.transform.position.y, 3);
+        Notify("endTurn");
+        EngineLoop.Run(2.1f);
+        Assert.Equal(Height(hp - 3 + attack), Enemy.transform.position.y, 3);
         Assert.DoesNotContain("playerLose", heard);
         Enemy.HP = Enemy.MaxHP - attack;
         Notify("endTurn");
@@ -98,6 +101,7 @@ public class JobTests : SceneTest
         Assert.Empty(Guardians.Projectiles);
         Assert.Contains("hidden blue guardian", Output.Substring(Output.IndexOf("Shoot")));
         Assert.Equal(GuardiansColors.none, Guardians.Guardians[0].guardianColor);
+        Assert.False(Guardians.blueGuardian.isEnabled);
         Assert.Equal(0, PlayerPrefsManager.GetIntInMemory("ammoblue", Files.Guardians));
         Assert.False(PlayerPrefsManager.GetBoolInMemory("isEnabledblue", Files.Guardians));
     }
@@ -130,12 +134,14 @@ public class JobTests : SceneTest
         app.model.BattleModel.IsOnBattle = true;
         Notify("player.shoot");
         Assert.Equal(hp - app.model.PlayerModel.PlayerShootDamage, Enemy.HP);
+        Assert.Equal(-app.model.PlayerModel.PlayerShootDamage, Enemy.EnemyHPDelta);
         Assert.Contains("sound: EnemyTakeHitFromPlayer", Output);
         Assert.DoesNotContain("animation: TakeHit", Output);
         Enemy.HP = 1;
         Notify("player.shoot");
         Assert.Contains("playerWin", heard);
         Assert.Contains("Enemy animation: Lose", Output);
+        Assert.Contains("sound: EnemyPop", Output);
     }
 
     [Fact]
@@ -207,6 +213,7 @@ public class JobTests : SceneTest
     public void ActivateWakesAGuardianWithItsPowerAndSavesIt()
     {
         Notify("activate.blue", 2);
+        Assert.Contains("warning: wake guardian blue2", Output);
         Assert.Contains("shown blue guardian", Output);
         Assert.Contains("blue guardian animation: GuardianNumber = 2", Output);
         Assert.Same(Guardians.blueGuardian, Guardians.Guardians[0]);
@@ -219,34 +226,41 @@ public class JobTests : SceneTest
     [Fact]
     public void ChangeShowsANewNumberAndAmmoRefills()
     {
-        Notify("activate.blue", 1);
-        Guardians.blueGuardian.ammo = 2;
-        Notify("change.blue", 2);
-        Assert.Equal(2, Guardians.blueGuardian.guardianNumber);
-        Assert.Contains("blue guardian animation: GuardianNumber = 2", Output);
-        Assert.Contains("guardianNumberblue=2", SavedFile);
-        Assert.Equal(5, Guardians.blueGuardian.ammo);
-        Guardians.blueGuardian.ammo = 1;
-        int mark = Output.Length;
-        Notify("ammo.blue");
-        Assert.Equal(5, Guardians.blueGuardian.ammo);
-        Assert.Contains("blue ammo slider: 5/5", Output.Substring(mark));
+        for (int i = 0; i < Colours.Length; i++)
+        {
+            Notify("activate." + Colours[i], 1);
+            ColourGuardian(i).ammo = 2;
+            Notify("change." + Colours[i], 2);
+            Assert.Equal(2, ColourGuardian(i).guardianNumber);
+            Assert.Contains(Colours[i] + " guardian animation: GuardianNumber = 2", Output);
+            Assert.Contains("guardianNumber" + Colours[i] + "=2", SavedFile);
+            Assert.Equal(5, ColourGuardian(i).ammo);
+            ColourGuardian(i).ammo = 1;
+            int mark = Output.Length;
+            Notify("ammo." + Colours[i]);
+            Assert.Equal(5, ColourGuardian(i).ammo);
+            Assert.Contains(Colours[i] + "Refill ammo", Output.Substring(mark));
+            Assert.Contains(Colours[i] + " ammo slider: 5/5", Output.Substring(mark));
+        }
     }
 
     [Fact]
     public void UnlockedGuardianActivatesRefillsOrChangesWithoutTheSlider()
     {
-        Guardians.lastUnlockedGuardian = new Guardian { guardianColor = GuardiansColors.blue, guardianNumber = 1 };
-        Notify("set.unlocked.guardian");
-        Assert.Contains("activate.blue", heard);
-        Guardians.blueGuardian.ammo = 2;
-        Notify("set.unlocked.guardian");
-        Assert.Contains("ammo.blue", heard);
-        Assert.Equal(5, Guardians.blueGuardian.ammo);
-        Guardians.lastUnlockedGuardian.guardianNumber = 2;
-        Notify("set.unlocked.guardian");
-        Assert.Contains("change.blue", heard);
-        Assert.Equal(2, Guardians.blueGuardian.guardianNumber);
+        for (int i = 0; i < Colours.Length; i++)
+        {
+            Guardians.lastUnlockedGuardian = new Guardian { guardianColor = (GuardiansColors)(i + 1), guardianNumber = 1 };
+            Notify("set.unlocked.guardian");
+            Assert.Contains("activate." + Colours[i], heard);
+            ColourGuardian(i).ammo = 2;
+            Notify("set.unlocked.guardian");
+            Assert.Contains("ammo." + Colours[i], heard);
+            Assert.Equal(5, ColourGuardian(i).ammo);
+            Guardians.lastUnlockedGuardian.guardianNumber = 2;
+            Notify("set.unlocked.guardian");
+            Assert.Contains("change." + Colours[i], heard);
+            Assert.Equal(2, ColourGuardian(i).guardianNumber);
+        }
         Assert.DoesNotContain("ammo slider", Output);
         Notify("ammo.blue");
         Assert.Contains("blue ammo slider: 5/5", Output);
@@ -263,15 +277,21 @@ public class JobTests : SceneTest
     [Fact]
     public void InitiateShowsTheSavedGuardiansAndRecordsShootPositions()
     {
-        Notify("activate.blue", 2);
+        foreach (string colour in Colours)
+        {
+            Notify("activate." + colour, 2);
+        }
         app = BattleScene.Load();
         int mark = Output.Length;
         Notify("initiate.guardians");
         string printed = Output.Substring(mark);
-        Assert.Contains("shown blue guardian", printed);
+        foreach (string colour in Colours)
+        {
+            Assert.Contains("warning: wake guardian on start " + colour + "2", printed);
+            Assert.Contains("shown " + colour + " guardian", printed);
+        }
         Assert.Contains("blue guardian animation: GuardianNumber = 2", printed);
         Assert.Contains("blue ammo slider: 5/5", printed);
-        Assert.DoesNotContain("shown yellow guardian", printed);
         Assert.Equal(new Vector3(3, 0, 0), app.view.guardiansView.shootPositions[2]);
     }
 

@@ -51,10 +51,14 @@ public class RuleTests : SceneTest
         Notify("startBattleAnimation");
         EngineLoop.Run(2.1f);
         Assert.Equal(GuardiansColors.none, Guardians.Guardians[0].guardianColor);
+        // In a battle a guardian joins a second later, with the ammo saved for it.
+        PlayerPrefsManager.StoreIntInMemory("ammogreen", 3, Files.Guardians);
         Notify("activate.green", 1);
+        Assert.Contains("powers text: power", Output);
         Assert.Null(Guardians.GetActiveGuardianByColor(GuardiansColors.green));
         EngineLoop.Run(1.1f);
         Assert.Same(Guardians.greenGuardian, Guardians.Guardians[0]);
+        Assert.Equal(3, Guardians.greenGuardian.ammo);
         Assert.Equal(4, Guardians.greenGuardian.attackDamage);
         Assert.Same(Guardians.yellowGuardian, Guardians.Guardians[1]);
     }
@@ -69,5 +73,6 @@ public class RuleTests : SceneTest
         Assert.Contains("yellow guardian animation: GuardianNumber = 2", Output);
         Assert.Equal(5, Guardians.yellowGuardian.ammo);
         Assert.Equal(3, Guardians.yellowGuardian.attackDamage);
+        Assert.Contains("guardianNumberyellow=2", SavedFile);
     }
 }

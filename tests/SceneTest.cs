@@ -40,5 +40,12 @@ public abstract class SceneTest : InGamePlayNotifiable
     protected EnemyModel Enemy { get { return app.model.enemyModel; } }
     protected GuardiansModel Guardians { get { return app.model.GuardiansModel; } }
     protected Vector3 CameraPosition { get { return app.inGameObjectReferences.cameraManager.transform.position; } }
+    protected static readonly string[] Colours = { "blue", "yellow", "green" };
+
+    protected Guardian ColourGuardian(int index)
+    {
+        return new[] { Guardians.blueGuardian, Guardians.yellowGuardian, Guardians.greenGuardian }[index];
+    }
+
     protected string SavedFile { get { return File.ReadAllText(Path.Combine(saveFolder, "Guardians.txt")); } }
 }
