@@ -4,8 +4,8 @@ using System.IO;
 using System.Linq;
 
 /// <summary>
-/// Holds saved values per file in memory, and writes each file as "key=value" lines of plain text
-/// under the persistent data path.
+/// Holds saved values per file in memory, once the file is loaded, and writes each file as
+/// "key=value" lines of plain text under the persistent data path.
 /// </summary>
 public static class PlayerPrefsManager
 {
@@ -13,32 +13,32 @@ public static class PlayerPrefsManager
 
     public static void StoreIntInMemory(string key, int value, Files file)
     {
-        Values(file)[key] = value.ToString();
+        memory[file][key] = value.ToString();
     }
 
     public static void StoreBoolInMemory(string key, bool value, Files file)
     {
-        Values(file)[key] = value.ToString();
+        memory[file][key] = value.ToString();
     }
 
     /// <summary>The stored int, or 0 when there is none.</summary>
     public static int GetIntInMemory(string key, Files file)
     {
         string value;
-        return Values(file).TryGetValue(key, out value) ? int.Parse(value) : 0;
+        return memory[file].TryGetValue(key, out value) ? int.Parse(value) : 0;
     }
 
     /// <summary>The stored bool, or false when there is none.</summary>
     public static bool GetBoolInMemory(string key, Files file)
     {
         string value;
-        return Values(file).TryGetValue(key, out value) && bool.Parse(value);
+        return memory[file].TryGetValue(key, out value) && bool.Parse(value);
     }
 
     public static void SaveAllInFile(Files file)
     {
         Directory.CreateDirectory(Application.persistentDataPath);
-        File.WriteAllLines(PathOf(file), Values(file).Select(pair => pair.Key + "=" + pair.Value));
+        File.WriteAllLines(PathOf(file), memory[file].Select(pair => pair.Key + "=" + pair.Value));
     }
 
     /// <summary>Replaces the file's values in memory with the file's, or with none when there is no file.</summary>
@@ -47,15 +47,6 @@ public static class PlayerPrefsManager
         memory[file] = File.Exists(PathOf(file))
             ? File.ReadAllLines(PathOf(file)).Select(line => line.Split('=')).ToDictionary(pair => pair[0], pair => pair[1])
             : new Dictionary<string, string>();
-    }
-
-    static Dictionary<string, string> Values(Files file)
-    {
-        if (!memory.ContainsKey(file))
-        {
-            memory[file] = new Dictionary<string, string>();
-        }
-        return memory[file];
     }
 
     static string PathOf(Files file)

@@ -1,4 +1,3 @@
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -34,6 +33,7 @@ public class JobTests : SceneTest
         Assert.InRange(Enemy.HP, 20, 29);
         Assert.InRange(Enemy.AttackDamage, 2, 4);
         Assert.Equal(Height(Enemy.HP), Enemy.transform.position.y, 3);
+        Assert.Equal(10, Enemy.transform.position.z);
         EngineLoop.Run(0.9f);
         Assert.DoesNotContain("shown Enemy", Output);
         EngineLoop.Run(0.2f);
@@ -99,6 +99,7 @@ public class JobTests : SceneTest
         Assert.Contains("damageZombiesWave", heard);
         Assert.Equal(hp + 2 * Enemy.AttackDamage - 2, Enemy.HP);
         Assert.Empty(Guardians.Projectiles);
+        Assert.Contains("destroyed blue projectile", Output);
         Assert.Contains("hidden blue guardian", Output.Substring(Output.IndexOf("Shoot")));
         Assert.Equal(GuardiansColors.none, Guardians.Guardians[0].guardianColor);
         Assert.False(Guardians.blueGuardian.isEnabled);
