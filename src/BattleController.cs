@@ -33,6 +33,7 @@ public class BattleController : MVCElement,InGamePlayNotifiable,RegistrableInGam
         if (app != null)
         {
             app.mvcStart -= new MVCApplication.MVCStart(MVCStart);
+            UnregisterInGameplayController(this);
         }
     }
     #endregion
@@ -125,6 +126,7 @@ public class BattleController : MVCElement,InGamePlayNotifiable,RegistrableInGam
     }
     public void UnregisterInGameplayController(InGamePlayNotifiable inGamePlayController)
     {
+        app.controller.InGameController.inGameplayControllers.Remove(inGamePlayController);
     }
 
     public void AddToInGameplayControllerList(RegistrableInGameplayController controller)

@@ -28,6 +28,7 @@ public class EnemyController : MVCElement , InGamePlayNotifiable , RegistrableIn
         if (app != null)
         {
             app.mvcStart -= new MVCApplication.MVCStart(MVCStart);
+            UnregisterInGameplayController(this);
         }
     }
     #endregion
@@ -182,6 +183,7 @@ public class EnemyController : MVCElement , InGamePlayNotifiable , RegistrableIn
 
     public void UnregisterInGameplayController(InGamePlayNotifiable inGamePlayController)
     {
+        app.controller.InGameController.inGameplayControllers.Remove(inGamePlayController);
     }
 
     public void AddToInGameplayControllerList(RegistrableInGameplayController controller)

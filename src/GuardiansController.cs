@@ -29,6 +29,7 @@ public class GuardiansController : MVCElement , InGamePlayNotifiable , Registrab
         if (app != null)
         {
             app.mvcStart -= new MVCApplication.MVCStart(MVCStart);
+            UnregisterInGameplayController(this);
         }
     }
     #endregion
@@ -80,30 +81,33 @@ public class GuardiansController : MVCElement , InGamePlayNotifiable , Registrab
             case "change.blue":
                  app.view.guardiansView.ActivateGuardian(GuardiansColors.blue, (int)data[0]);
                  app.model.GuardiansModel.blueGuardian.GuardianNumber = (int)data[0];
+                 // A swap to a different guardian number always refills that colour fully, before
+                 // it is saved.
+                 RefillGuardianAmmo(GuardiansColors.blue);
                 app.InGamePlayNotify("save.player.stopped");
                 app.InGamePlayNotify("save.to.disk");
                 
-                 // A swap to a different guardian number always ends with a full refill of that
-                 // colour.
-                 goto case "ammo.blue";
+                 break;
 
 
             case "change.yellow":
                  app.view.guardiansView.ActivateGuardian(GuardiansColors.yellow, (int)data[0]);
                  app.model.GuardiansModel.yellowGuardian.GuardianNumber = (int)data[0];
+                 RefillGuardianAmmo(GuardiansColors.yellow);
                     app.InGamePlayNotify("save.player.stopped");
                     app.InGamePlayNotify("save.to.disk");
                     
-                 goto case "ammo.yellow";
+                 break;
 
 
             case "change.green":
                  app.view.guardiansView.ActivateGuardian(GuardiansColors.green, (int)data[0]);
                  app.model.GuardiansModel.greenGuardian.GuardianNumber = (int)data[0];
+                 RefillGuardianAmmo(GuardiansColors.green);
                     app.InGamePlayNotify("save.player.stopped");
                     app.InGamePlayNotify("save.to.disk");
                     
-                 goto case "ammo.green";
+                 break;
 
 
 
@@ -331,6 +335,7 @@ public class GuardiansController : MVCElement , InGamePlayNotifiable , Registrab
 
     public void UnregisterInGameplayController(InGamePlayNotifiable inGamePlayController)
     {
+        app.controller.InGameController.inGameplayControllers.Remove(inGamePlayController);
     }
 
     public void AddToInGameplayControllerList(RegistrableInGameplayController controller)
@@ -370,6 +375,8 @@ public class GuardiansController : MVCElement , InGamePlayNotifiable , Registrab
 
     public IEnumerator ScheduleBlowUpGuardian(int index){
         yield return new WaitForSeconds(app.model.BattleModel.TurnDuration);
+        // A guardian refilled during the wait stays.
+        if (app.model.GuardiansModel.Guardians[index].ammo > 0) yield break;
         app.view.guardiansView.DeactivateGuardian(app.model.GuardiansModel.Guardians[index]);
 
         // The saved ammo and enabled state are cleared before the slot is replaced with an empty

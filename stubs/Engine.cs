@@ -97,6 +97,20 @@ namespace UnityEngine
 
     public class MonoBehaviour : Component
     {
+        bool isEnabled = true;
+
+        /// <summary>Calls OnDisable or OnEnable when it changes, as Unity does.</summary>
+        public bool enabled
+        {
+            get { return isEnabled; }
+            set
+            {
+                if (value == isEnabled) return;
+                isEnabled = value;
+                EngineLoop.Call(this, value ? "OnEnable" : "OnDisable");
+            }
+        }
+
         /// <summary>Runs the routine at once up to its first yield; the loop resumes it from there.</summary>
         public Coroutine StartCoroutine(IEnumerator routine)
         {

@@ -18,6 +18,13 @@ public class JobTests : SceneTest
     {
         Assert.Equal(new[] { typeof(BattleController), typeof(EnemyController), typeof(GuardiansController) },
             app.controller.InGameController.inGameplayControllers.Take(3).Select(x => x.GetType()));
+        // A controller disabled and enabled again is registered once.
+        foreach (MonoBehaviour controller in app.controller.InGameController.inGameplayControllers.Take(3).ToArray())
+        {
+            controller.enabled = false;
+            controller.enabled = true;
+        }
+        Assert.Equal(4, app.controller.InGameController.inGameplayControllers.Count);
         Notify("endSecond");
         Notify("getReady");
         Notify("player.leave");
@@ -105,6 +112,15 @@ public class JobTests : SceneTest
         Assert.False(Guardians.blueGuardian.isEnabled);
         Assert.Equal(0, PlayerPrefsManager.GetIntInMemory("ammoblue", Files.Guardians));
         Assert.False(PlayerPrefsManager.GetBoolInMemory("isEnabledblue", Files.Guardians));
+        // A guardian refilled before its removal stays.
+        Notify("activate.blue", 1);
+        EngineLoop.Run(1.5f);
+        Guardians.blueGuardian.ammo = 1;
+        EngineLoop.Run(2.5f);
+        Notify("ammo.blue");
+        EngineLoop.Run(2.1f);
+        Assert.Same(Guardians.blueGuardian, Guardians.Guardians[0]);
+        Assert.True(Guardians.blueGuardian.isEnabled);
     }
 
     [Fact]
@@ -235,6 +251,7 @@ public class JobTests : SceneTest
             Assert.Equal(2, ColourGuardian(i).guardianNumber);
             Assert.Contains(Colours[i] + " guardian animation: GuardianNumber = 2", Output);
             Assert.Contains("guardianNumber" + Colours[i] + "=2", SavedFile);
+            Assert.Contains("ammo" + Colours[i] + "=5", SavedFile);
             Assert.Equal(5, ColourGuardian(i).ammo);
             ColourGuardian(i).ammo = 1;
             int mark = Output.Length;
