@@ -12,7 +12,6 @@ public class BattleController : MVCElement,InGamePlayNotifiable,RegistrableInGam
 {
 
     #region Monobehaviour
-    float last = 0;
     #endregion
     #region constructores
     public BattleController(){

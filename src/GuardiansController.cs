@@ -168,11 +168,9 @@ public class GuardiansController : MVCElement , InGamePlayNotifiable , Registrab
 
     /// <summary>
     /// Three outcomes per colour: if the same number is already active, only ammo is refilled; if a
-    /// different number is active, it is swapped; if nothing is active, it is activated. summonCost
-    /// is read here but not used in the branches.
+    /// different number is active, it is swapped; if nothing is active, it is activated.
     /// </summary>
     public void GetUnlockedGuardian(GuardiansColors guardianColor,int guardianNumber) {       
-                int summonCost = app.model.InGameplayModel.jsonData.gameData.guardianSummonCost;
             Guardian currentUnlockedGuardian = app.model.GuardiansModel.GetActiveGuardianByColor(guardianColor);
                 if (guardianColor == GuardiansColors.blue)
                 {
@@ -230,12 +228,6 @@ public class GuardiansController : MVCElement , InGamePlayNotifiable , Registrab
 
     private void GuardianStatusCheck(Guardian guardian,int guardianNumber) {
         guardian.guardianNumber = guardianNumber;
-
-        Guardian dummyGuardian = new Guardian();
-        dummyGuardian.guardianColor = guardian.guardianColor;
-        dummyGuardian.isEnabled = guardian.isEnabled;
-        dummyGuardian.attackDamage = guardian.attackDamage;
-        dummyGuardian.ammo = guardian.ammo;
         WakeGuardian(guardian);
     }
 
