@@ -144,9 +144,9 @@ public class GuardiansController : MVCElement , InGamePlayNotifiable , Registrab
                     {
                          // The count is taken once before the loop. Null entries are skipped, and
                          // the list is cleared afterwards.
-                         for (int i = app.model.GuardiansModel.Projectiles.Count, j = 0; j < i; j++)
+                         for (int count = app.model.GuardiansModel.Projectiles.Count, i = 0; i < count; i++)
                          {
-                            if(app.model.GuardiansModel.Projectiles[j]!= null)Destroy(app.model.GuardiansModel.Projectiles[j]);
+                            if(app.model.GuardiansModel.Projectiles[i]!= null)Destroy(app.model.GuardiansModel.Projectiles[i]);
                          }
                          
                         app.model.GuardiansModel.Projectiles.Clear();
